@@ -70,7 +70,9 @@ public class GameClient : MonoBehaviour
         Meizu,
         Vivo,
         Kudong,
-        Baidu
+        Baidu,
+        MELVOFEN,
+        IOS_MELVOFEN
     }
     public int hycltver = 3;
     public MasterPlatform m_eMasterPlatforms = MasterPlatform.UC;

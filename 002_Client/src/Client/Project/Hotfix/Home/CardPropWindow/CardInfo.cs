@@ -1,0 +1,9 @@
+/// <summary>
+/// 卡牌基本信息
+/// </summary>
+public class CardInfo
+{
+	public string CardId;
+	public string CardName;
+	public int Star;
+}
