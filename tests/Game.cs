@@ -83,22 +83,31 @@ public sealed class Game : IDisposable
         try { Directory.Delete(m_strDir, true); } catch (IOException) { }
     }
 
+    private static Dictionary<FieldInfo, object> s_dicInitial;
+
     // A fresh process for the client: every static of the client and the SDK stand-ins back to its start value.
     private static void ResetStatics()
     {
         PlayerLoop.Reset();
         lock (AndroidJavaObject.Calls) AndroidJavaObject.Calls.Clear();
-        IEnumerable<Type> types = new[] { typeof(GameClient).Assembly, typeof(SdkStandIn).Assembly }
-            .SelectMany(a => a.GetTypes())
-            .Where(t => t.Namespace != "UnityEngine" && !t.IsGenericTypeDefinition && !t.Name.Contains("<") && !t.IsDefined(typeof(CompilerGeneratedAttribute)));
-        foreach (Type type in types.Concat(types.Select(t => t.BaseType).Where(b => b != null && b.IsConstructedGenericType)).Distinct())
+        if (s_dicInitial == null)
         {
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            }
-            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+            IEnumerable<Type> types = new[] { typeof(GameClient).Assembly, typeof(SdkStandIn).Assembly }
+                .SelectMany(a => a.GetTypes())
+                .Where(t => t.Namespace != "UnityEngine" && !t.IsGenericTypeDefinition && !t.IsDefined(typeof(CompilerGeneratedAttribute)));
+            s_dicInitial = types.Concat(types.Select(t => t.BaseType).Where(b => b != null && b.IsConstructedGenericType)).Distinct()
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly)
+                .ToDictionary(f => f, f => Copy(f.GetValue(null)));
         }
+        foreach (KeyValuePair<FieldInfo, object> field in s_dicInitial) field.Key.SetValue(null, Copy(field.Value));
+    }
+
+    private static object Copy(object value)
+    {
+        if (value is Array array) return array.Clone();
+        if (value is System.Collections.ICollection) return Activator.CreateInstance(value.GetType(), value);
+        return value;
     }
 
     private static void CopyDir(string from, string to)
@@ -109,5 +118,21 @@ public sealed class Game : IDisposable
             Directory.CreateDirectory(Path.GetDirectoryName(dest));
             File.Copy(file, dest);
         }
+    }
+}
+
+public static class GameExtensions
+{
+    /// <summary>Runs n frames, whatever is pending.</summary>
+    public static Game Frames(this Game game, int n)
+    {
+        for (int i = 0; i < n; i++) PlayerLoop.RunFrame();
+        return game;
+    }
+
+    /// <summary>The open message boxes of a kind.</summary>
+    public static T[] Boxes<T>(this Game game) where T : Component
+    {
+        return UISystem.Instance.uiRoot.GetComponentsInChildren<T>();
     }
 }

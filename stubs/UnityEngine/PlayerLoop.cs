@@ -91,7 +91,7 @@ namespace UnityEngine
         public static bool IsIdle(float horizon)
         {
             lock (s_listQueued) if (s_listQueued.Count > 0) return false;
-            if (WWW.Pending > 0 || s_listDestroy.Count > 0) return false;
+            if (s_listDestroy.Count > 0) return false;
             float until = Time.time + horizon;
             if (s_listInvokes.Any(t => t.m_fAt <= until)) return false;
             foreach (Coroutine c in s_listCoroutines)

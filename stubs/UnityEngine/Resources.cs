@@ -105,6 +105,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in SerializedFields(c.GetType()))
                 {
+                    if (f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
                     bool isGameObject = f.FieldType == typeof(GameObject);
                     bool isComponent = typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract;
                     if (!(isGameObject || isComponent) || f.GetValue(c) is Object existing && existing != null) continue;

@@ -695,6 +695,7 @@ public class GameClient : MonoBehaviour
         {
             if (ret.Ret == 10006)
             {
+                m_bHasErrorBox = false;
                 return;
             }
 
