@@ -80,11 +80,17 @@ namespace UnityEngine
             s_listBehaviours.RemoveAll(o => o.m_bDestroyed);
         }
 
-        /// <summary>Runs frames until nothing is in flight or due within the horizon (seconds), at most maxFrames.</summary>
+        /// <summary>Runs frames until nothing is in flight or due within the horizon (seconds) for three frames
+        /// in a row (an Update may act on what the last reply left), at most maxFrames.</summary>
         public static int RunUntilIdle(float horizon = 5f, int maxFrames = 3000)
         {
-            int n = 0;
-            do { RunFrame(); n++; } while (n < maxFrames && !IsIdle(horizon));
+            int n = 0, idle = 0;
+            while (n < maxFrames && idle < 3)
+            {
+                RunFrame();
+                n++;
+                idle = IsIdle(horizon) ? idle + 1 : 0;
+            }
             return n;
         }
 
