@@ -153,7 +153,7 @@ namespace Platform
         public string createTime;
         public string gId;
         public string payChannel;
-        public List<PayChannelProductInfo> PayChannelProductInfo;
+        public List<PayChannelProductInfo> PayChannelProductInfo = new List<PayChannelProductInfo>();
         public string payType;
         public string pcId;
         public string pcState;
