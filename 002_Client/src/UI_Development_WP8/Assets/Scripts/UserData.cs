@@ -25,6 +25,7 @@ public class UserData
 
     private const float m_fUserInfoInterval = 300f;     // 玩家信息刷新间隔（秒）
     private bool m_bUserInfoStarted = false;
+    private Response m_pobjWelfare;
     private float m_fLastUserInfoTime;
 
     /// <summary>
@@ -52,6 +53,10 @@ public class UserData
                 UISystem.Instance.BroadcastMessage("OnChargeChanged");
             }
             UISystem.Instance.BroadcastMessage("OnGetUserInfo", ret);
+            if (Info != null && m_pobjWelfare != null)
+            {
+                OnAckGetWelfare(m_pobjWelfare);
+            }
         });
     }
 
@@ -93,10 +98,16 @@ public class UserData
     }
 
     /// <summary>
-    /// 福利应答交给主界面，由它决定福利提示
+    /// 福利应答交给主界面，由它按玩家等级决定福利提示；玩家信息还没到时等它到了再交
     /// </summary>
     public void OnAckGetWelfare(Response ret)
     {
+        if (Info == null)
+        {
+            m_pobjWelfare = ret;
+            return;
+        }
+        m_pobjWelfare = null;
         UISystem.Instance.BroadcastMessage("OnGetWelfare", ret);
     }
 
@@ -106,6 +117,7 @@ public class UserData
         Thieves = null;
         InBattle = false;
         m_bUserInfoStarted = false;
+        m_pobjWelfare = null;
     }
 
     private void Request(string path, string message)

@@ -58,7 +58,7 @@ public class AchieveIterface : MonoBehaviour
 			if (m_objAchievement[id].GetComponent<AchieveRecord>().Select (res.Data["Achievement"][i]["Num"].ToString()))
 			{
 				cnt++;
-				m_objAchievement[id].name = "0000" + int.Parse(m_objAchievement[id].name);
+				m_objAchievement[id].name = "0000" + m_objAchievement[id].name;
 			}
 		}
 		m_objListGrids.Reposition();
