@@ -62,7 +62,7 @@ public sealed class Game : IDisposable
 
     public GameObject Top { get { return Program.TopMost(); } }
     public string Screen { get { return Program.Screen(); } }
-    public T Layer<T>() where T : Component { return UnityEngine.Object.FindObjectOfType<T>(); }
+    public T Layer<T>() where T : Component { return UnityEngine.Object.FindObjectOfType(typeof(T)) as T; }
 
     public string[] Requests(string part) { return Server.Requests.Where(r => r.Contains(part)).ToArray(); }
 

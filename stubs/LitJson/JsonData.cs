@@ -16,7 +16,7 @@ namespace LitJson
 {
     public enum JsonType { None, Object, Array, String, Int, Long, Double, Boolean }
 
-    public class JsonData : IEnumerable
+    public class JsonData
     {
         private JsonType m_eType;
         private object m_objValue;
@@ -31,9 +31,7 @@ namespace LitJson
         public JsonData(double d) { m_eType = JsonType.Double; m_objValue = d; }
         public JsonData(string s) { m_eType = JsonType.String; m_objValue = s; }
 
-        public JsonType GetJsonType() { return m_eType; }
         public bool IsObject { get { return m_eType == JsonType.Object; } }
-        public bool IsArray { get { return m_eType == JsonType.Array; } }
 
         public void SetJsonType(JsonType type)
         {
@@ -56,7 +54,6 @@ namespace LitJson
         public ICollection<string> Keys { get { SetJsonType(m_eType == JsonType.None ? JsonType.Object : m_eType); return m_listKeys; } }
 
         public bool Contains(string key) { return m_eType == JsonType.Object && m_dicObject.ContainsKey(key); }
-        public bool ContainsKey(string key) { return Contains(key); }
 
         public JsonData this[string key]
         {
@@ -90,20 +87,7 @@ namespace LitJson
             }
         }
 
-        public int Add(object value)
-        {
-            if (m_eType == JsonType.None) SetJsonType(JsonType.Array);
-            if (m_eType != JsonType.Array) throw new InvalidOperationException("Instance of JsonData is not a list");
-            m_listArray.Add(value as JsonData ?? Wrap(value));
-            return m_listArray.Count - 1;
-        }
 
-        public IEnumerator GetEnumerator()
-        {
-            if (m_eType == JsonType.Array) return m_listArray.GetEnumerator();
-            if (m_eType == JsonType.Object) return m_listKeys.Select(k => new KeyValuePair<string, JsonData>(k, m_dicObject[k])).GetEnumerator();
-            return Enumerable.Empty<object>().GetEnumerator();
-        }
 
         public static implicit operator JsonData(bool b) { return new JsonData(b); }
         public static implicit operator JsonData(int i) { return new JsonData(i); }
@@ -181,29 +165,6 @@ namespace LitJson
             }
         }
 
-        internal static JsonData Wrap(object value)
-        {
-            switch (value)
-            {
-                case null: return null;
-                case JsonData d: return d;
-                case bool b: return b;
-                case int i: return i;
-                case long l: return l;
-                case float f: return (double)f;
-                case double dd: return dd;
-                case string s: return s;
-                case IDictionary dict:
-                    JsonData o = new JsonData(); o.SetJsonType(JsonType.Object);
-                    foreach (DictionaryEntry e in dict) o[e.Key.ToString()] = Wrap(e.Value);
-                    return o;
-                case IEnumerable list:
-                    JsonData a = new JsonData(); a.SetJsonType(JsonType.Array);
-                    foreach (object item in list) a.m_listArray.Add(Wrap(item));
-                    return a;
-                default: return value.ToString();
-            }
-        }
 
         internal static JsonData FromElement(JsonElement e)
         {
@@ -247,12 +208,6 @@ namespace LitJson
             {
                 throw new JsonException("Invalid JSON: " + e.Message, e);
             }
-        }
-
-        public static string ToJson(object obj)
-        {
-            JsonData d = JsonData.Wrap(obj);
-            return d == null ? "null" : d.ToJson();
         }
     }
 }

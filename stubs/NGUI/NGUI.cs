@@ -37,7 +37,6 @@ public class UITexture : UIWidget
 public class UIButton : MonoBehaviour
 {
     public Color defaultColor = new Color(1f, 1f, 1f, 1f);
-    public bool isEnabled = true;
 }
 
 public class UIButtonMessage : MonoBehaviour

@@ -26,12 +26,6 @@ namespace UnityEngine
             if (methodName == "ReadFile" && args.Length == 3) ReadFile((string)args[0], (string)args[1], (string)args[2]);
         }
 
-        public T Call<T>(string methodName, params object[] args)
-        {
-            Call(methodName, args);
-            return default(T);
-        }
-
         public T GetStatic<T>(string fieldName)
         {
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(m_strClassName + "." + fieldName);

@@ -56,9 +56,6 @@ namespace UnityEngine
         public static int Abs(int v) { return Math.Abs(v); }
         public static float Abs(float v) { return Math.Abs(v); }
         public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
-        public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
     }
 
     public class Camera : Behaviour
@@ -107,7 +104,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return time; } }
-        public static float timeScale = 1f;
         internal static void Advance(float step) { deltaTime = step; time += step; }
         internal static void Reset() { time = 0; deltaTime = 0; }
     }
@@ -121,8 +117,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout = SleepTimeout.SystemSetting;
-        public static int width = 960;
-        public static int height = 640;
     }
 
     public static class SystemInfo
@@ -222,12 +216,9 @@ namespace UnityEngine
         public static bool HasKey(string key) { return s_dicValues.ContainsKey(key); }
         public static void SetString(string key, string value) { s_dicValues[key] = value; }
         public static void SetInt(string key, int value) { s_dicValues[key] = value; }
-        public static void SetFloat(string key, float value) { s_dicValues[key] = value; }
-        public static string GetString(string key) { return GetString(key, string.Empty); }
         public static string GetString(string key, string defaultValue) { return s_dicValues.TryGetValue(key, out object v) ? v as string ?? defaultValue : defaultValue; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return s_dicValues.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue) { return s_dicValues.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static void DeleteKey(string key) { s_dicValues.Remove(key); }
         public static void DeleteAll() { s_dicValues.Clear(); }
         public static void Save() { }

@@ -55,7 +55,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectOfType(typeof(T)) as T; }
 
         public static Object Instantiate(Object original)
         {
@@ -68,7 +67,6 @@ namespace UnityEngine
             }
             return original;
         }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
     }
 
     public sealed class GameObject : Object
@@ -93,8 +91,6 @@ namespace UnityEngine
 
         public Transform transform { get { return m_pTransform; } }
         public GameObject gameObject { get { return this; } }
-        public string tag = "Untagged";
-        public int layer;
         public bool activeSelf { get { return m_bActive; } }
         public bool activeInHierarchy
         {
@@ -185,7 +181,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_pobjGameObject; } }
         public Transform transform { get { return m_pobjGameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
@@ -216,7 +211,6 @@ namespace UnityEngine
         internal bool m_bStarted;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { PlayerLoop.s_listCoroutines.RemoveAll(c => c.m_pOwner == this); }
 
         public void Invoke(string methodName, float time) { PlayerLoop.s_listInvokes.Add(new PlayerLoop.Timer(this, methodName, Time.time + time)); }
         public bool IsInvoking(string methodName) { return PlayerLoop.s_listInvokes.Any(t => t.m_pOwner == this && t.m_strMethod == methodName); }

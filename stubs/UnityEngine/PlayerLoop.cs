@@ -257,7 +257,7 @@ namespace UnityEngine
 
         private static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            GameObject dst = new GameObject(src.name) { m_bActive = src.m_bActive, m_bPlaceholder = src.m_bPlaceholder, tag = src.tag };
+            GameObject dst = new GameObject(src.name) { m_bActive = src.m_bActive, m_bPlaceholder = src.m_bPlaceholder };
             map[src] = dst;
             map[src.transform] = dst.transform;
             dst.transform.localPosition = src.transform.localPosition;

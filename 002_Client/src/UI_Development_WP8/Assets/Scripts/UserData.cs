@@ -3,22 +3,8 @@ using UnityEngine;
 /// <summary>
 /// 玩家数据：向游戏服务器请求，保存结果，再把应答广播给打开的界面
 /// </summary>
-public class UserData
+public class UserData : Singleton<UserData>
 {
-    private static UserData s_pobjInstance;
-
-    public static UserData Instance
-    {
-        get
-        {
-            if (s_pobjInstance == null)
-            {
-                s_pobjInstance = new UserData();
-            }
-            return s_pobjInstance;
-        }
-    }
-
     public UserInfo Info;
     public ThievesInfo Thieves;
     public bool InBattle = false;
