@@ -34,6 +34,7 @@ public class ExUIMenuGroups : MonoBehaviour
 			m_n32SelectMenu = value;
 			m_n32Page = 0;
 			m_pobjSelectGoods = null;
+			RefreshMenuBtns(value);
 		}
 	}
 
@@ -53,11 +54,7 @@ public class ExUIMenuGroups : MonoBehaviour
 		{
 			m_dicGoods[payID] = new List<GoodsData>();
 		}
-		if (m_n32SelectMenu == -1)
-		{
-			SelectMenu = 0;
-		}
-		RefreshMenuBtns(m_n32SelectMenu);
+		SelectMenu = m_n32SelectMenu == -1 ? 0 : m_n32SelectMenu;
 	}
 
 	public string GetMenuPayID(int index)
