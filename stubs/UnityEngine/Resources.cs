@@ -1,5 +1,5 @@
 // Stand-in for Unity's Resources, TextAsset and Texture. Prefabs and scenes are not shipped: Resources.Load
-// gives a file under the Resources folder (.txt/.json/.html as a TextAsset), a blank Texture for art (paths under
+// gives a file under the Resources folder (.txt/.json as a TextAsset), a blank Texture for art (paths under
 // Imgs/), a prefab listed in a .prefab file (its components, one a line), or else a placeholder prefab named after
 // the path's last part, carrying the component of that name where the project has one. Not Unity's code.
 using System;
@@ -22,7 +22,7 @@ namespace UnityEngine
         /// <summary>The Resources folder; by default the one copied beside the client.</summary>
         public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        private static readonly string[] s_arrTextExtensions = { ".txt", ".json", ".html", ".bytes" };
+        private static readonly string[] s_arrTextExtensions = { ".txt", ".json" };
 
         public static Object Load(string path)
         {
