@@ -53,7 +53,7 @@ public class LoginTests
         using (Game game = new Game().Put("spp.php/LoginByUdid", "{\"res\":0,\"data\":null}").Start())
         {
             Program.Act("OnClickUDIDLogin");
-            game.Frames(60);
+            game.Run(1f).Frames(60);
             Assert.Single(game.Requests("spp.php?do=LoginByUdid"));
             game.Frames(45);
             Assert.Equal(2, game.Requests("spp.php?do=LoginByUdid").Length);
