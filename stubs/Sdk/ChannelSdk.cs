@@ -33,8 +33,6 @@ public static class SdkStandIn
             if (login != null) login.SendMessage("masterLoginCallback", Token, SendMessageOptions.DontRequireReceiver);
         });
     }
-
-    public static void Reset() { PayResult = 1; Products = null; }
 }
 
 public class ChannelSdk<T> where T : ChannelSdk<T>, new()

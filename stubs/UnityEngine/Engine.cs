@@ -165,7 +165,6 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
         public static string loadedLevelName { get; private set; } = string.Empty;
         public static int loadedLevel { get; private set; }
-        public static bool IsQuit { get; private set; }
         public static string streamingAssetsPath = System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
         /// <summary>The network: the NETWORK_REACHABILITY setting (e.g. NotReachable), else the local network; a test may set it.</summary>
@@ -187,7 +186,7 @@ namespace UnityEngine
             if (cb != null) cb(condition, stackTrace, type);
         }
 
-        public static void Quit() { IsQuit = true; Debug.Log("Application.Quit"); }
+        public static void Quit() { Debug.Log("Application.Quit"); }
 
         // Removes every root object not kept by DontDestroyOnLoad and sends OnLevelWasLoaded next frame.
         public static AsyncOperation LoadLevelAsync(string levelName)
@@ -205,7 +204,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_pfunLog = null; s_eReachability = null; loadedLevelName = string.Empty; IsQuit = false; targetFrameRate = -1;
+            s_pfunLog = null; s_eReachability = null; loadedLevelName = string.Empty; targetFrameRate = -1;
         }
     }
 

@@ -30,8 +30,6 @@ namespace UnityEngine
         internal static readonly List<Action> s_listQueued = new List<Action>();
         internal static bool s_bBuildingAsset;
 
-        public static int FrameCount { get; private set; }
-
         internal sealed class Timer
         {
             internal MonoBehaviour m_pOwner;
@@ -47,7 +45,6 @@ namespace UnityEngine
         public static void RunFrame()
         {
             WWW.WaitForAny(FrameStep);
-            FrameCount++;
             Time.Advance(FrameStep);
 
             Action[] queued;
