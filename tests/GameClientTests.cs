@@ -31,6 +31,25 @@ public class GameClientTests
     }
 
     [Fact]
+    public void AnErrorBoxOpenAtLogoutLeavesTheNextErrorItsBox()
+    {
+        using (Game game = new Game().Start())
+        {
+            game.Act("OnClickUDIDLogin");
+            HttpClient.Instance.Request("none.php?do=A", null, null);
+            game.Run();
+            Assert.Single(game.Boxes<Alpha_MsgBox>());
+
+            GameClient.Instance.Logout();
+            game.Run();
+            Assert.Empty(game.Boxes<Alpha_MsgBox>());
+            HttpClient.Instance.Request("none.php?do=B", null, null);
+            game.Run();
+            Assert.Equal(Game.S("http_io"), game.Boxes<Alpha_MsgBox>().Single().m_labelInfo.text);
+        }
+    }
+
+    [Fact]
     public void AchievementsBecomeBonusesAndANewerVersionLoadsUpdate()
     {
         using (Game game = new Game().Start())

@@ -32,6 +32,8 @@ public class MazeTests
             Assert.Equal("chess_piece_monster", Sprite(show, "Item04"));
             Assert.Equal("upstairs", Sprite(show, "Item14"));
             Assert.Equal("VIP4", Sprite(show, "Player"));
+            Assert.Equal(new[] { 1, 2, 3 }, new[] { "Item04/m_pobjSprite", "Item04/m_pobjSwords", "Player/m_pobjSprite" }
+                .Select(p => show.m_pobjMaze.transform.Find(p).GetComponent<UISprite>().depth));
 
             game.Act("OnClick Item02");
             Assert.Contains("ItemIndex=2&manual=1", game.Requests("maze.php?do=Battle").Single());

@@ -37,8 +37,7 @@ public class Maze : MonoBehaviour
 			if (type == 0) continue;
 			if (Mathf.Abs(type) == (upStairs ? 4 : 5)) start = i;
 
-			MazeItem item = CreateItem("Item" + i.ToString("00"), i);
-			item.Init(type, m_bFinish, IsLeft(i));
+			MazeItem item = CreateItem("Item" + i.ToString("00"), i, type);
 			UIButtonMessage msg = item.gameObject.AddComponent<UIButtonMessage>();
 			msg.target = gameObject;
 			msg.functionName = "OnClickItem";
@@ -56,11 +55,10 @@ public class Maze : MonoBehaviour
 			}
 		}
 
-		m_pobjPlayer = CreateItem("Player", start);
-		m_pobjPlayer.Init(0, m_bFinish, IsLeft(start));
+		m_pobjPlayer = CreateItem("Player", start, 0);
 	}
 
-	private MazeItem CreateItem(string name, int index)
+	private MazeItem CreateItem(string name, int index, int type)
 	{
 		GameObject obj = Instantiate(Resources.Load("GUI/Maze/MazeItem")) as GameObject;
 		obj.name = name;
@@ -68,6 +66,8 @@ public class Maze : MonoBehaviour
 		obj.transform.localScale = Vector3.one;
 		obj.transform.localPosition = CellPosition(index);
 		MazeItem item = obj.GetComponent<MazeItem>();
+		// 先 Init 再定深度：玩家的深度规则按类型判断
+		item.Init(type, m_bFinish, IsLeft(index));
 		item.SetDepth(index / m_n32Columns);
 		return item;
 	}

@@ -46,9 +46,23 @@ public class Alpha_MsgBox : MonoBehaviour
 	void OnClickClose()
 	{
 		UISystem.Instance.Backward(gameObject);
-		if (m_pfunCallback != null)
+		Close();
+	}
+
+	// 随场景切换销毁（没有点关闭）时，也按关闭处理
+	void OnDestroy()
+	{
+		Close();
+	}
+
+	// 关闭回调只运行一次
+	private void Close()
+	{
+		CallbackInt cb = m_pfunCallback;
+		m_pfunCallback = null;
+		if (cb != null)
 		{
-			m_pfunCallback(1);
+			cb(1);
 		}
 	}
 
