@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -65,7 +66,6 @@ public class CoreTests
         {
             game.Act("OnClickUDIDLogin").Open("MainInterface/MainInterface").Open("Recharge");
             Assert.Equal("Recharge", UISystem.Instance.Top.name);
-            int events = Singleton<GuideSystem>.Instance.Events.Count;
 
             game.Put("user.php/GetUserinfo", "{\"status\":1,\"data\":{\"Uid\":\"1\",\"NickName\":\"Bo\",\"VipLevel\":\"0\",\"Level\":3,\"Cash\":999,\"Coins\":7}}");
             UserData.Instance.RequestUserInfo();
@@ -73,10 +73,11 @@ public class CoreTests
             Assert.Equal("999", game.Layer<Recharge>().m_CashNum.text);
             Assert.Equal("999", game.Layer<UserInfoNotice>().m_pobjGemLabel.text);
 
+            List<string> log = game.Log();
             UISystem.Instance.Backward(UISystem.Instance.Top);
             game.Run();
             Assert.Equal("MainInterface", UISystem.Instance.Top.name);
-            Assert.Equal(GuideCondition.EnterMainUI, Singleton<GuideSystem>.Instance.Events[events]);
+            Assert.Contains("GuideSystem.OnEvent EnterMainUI", log);
         }
     }
 }

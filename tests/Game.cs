@@ -130,6 +130,14 @@ public static class GameExtensions
         return game;
     }
 
+    /// <summary>What the client logs from here on (the test's log callback takes the client's place).</summary>
+    public static List<string> Log(this Game game)
+    {
+        List<string> lines = new List<string>();
+        Application.RegisterLogCallback((text, stack, type) => lines.Add(text));
+        return lines;
+    }
+
     /// <summary>The open message boxes of a kind.</summary>
     public static T[] Boxes<T>(this Game game) where T : Component
     {

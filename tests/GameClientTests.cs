@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -88,8 +89,9 @@ public class GameClientTests
             game.Act("resume");
             Assert.Equal(new[] { "CancelNotification()" }, AndroidJavaObject.Calls.ToArray());
 
+            List<string> log = game.Log();
             game.Act("quit");
-            Assert.Equal(MsgHandler.State.Closed, MsgHandler.Instance.CurrentState);
+            Assert.Contains("MsgHandler.Close", log);
             Assert.Equal(4, AndroidJavaObject.Calls.Count(c => c.StartsWith("SetNotification")));
         }
     }

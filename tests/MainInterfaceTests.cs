@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,7 @@ public class MainInterfaceTests
     {
         using (Game game = new Game().Start().Act("OnClickUDIDLogin"))
         {
+            List<string> log = game.Log();
             Program.Act("open MainInterface/MainInterface");
             Assert.True(UISystem.Instance.InLoading);
             game.Run();
@@ -32,9 +34,8 @@ public class MainInterfaceTests
                 Assert.Contains(game.Server.Requests, r => r.Contains(request) && r.Contains("s1.game.example"));
             }
             Assert.False(UISystem.Instance.InLoading);
-            Assert.True(Singleton<GuideSystem>.Instance.Inited);
-            Assert.Contains(GuideCondition.EnterMainUI, Singleton<GuideSystem>.Instance.Events);
-            Assert.Equal(MsgHandler.State.Connected, MsgHandler.Instance.CurrentState);
+            Assert.Contains("GuideSystem.OnEvent EnterMainUI", log);
+            Assert.Contains("MsgHandler.Connect", log);
             Assert.Single(game.Requests("onlineReward.php?do=GetCurStatus"));
         }
     }

@@ -1,7 +1,7 @@
 // Stand-in for LitJson (not served by NuGet): JsonData and JsonMapper on System.Text.Json, keeping the LitJson
 // rules this client relies on: indexers by key and by position, a missing key throws, a JSON null reads as null,
 // Contains(key), Count, ToJson(), ToString() of the value, implicit conversions from int/long/double/bool/string
-// and explicit ones back, and Equals true only for the same kind and value. Not LitJson's code.
+// and an explicit one back to bool, and Equals true only for the same kind and value. Not LitJson's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,10 +96,6 @@ namespace LitJson
         public static implicit operator JsonData(string s) { return new JsonData(s); }
 
         public static explicit operator bool(JsonData d) { return d.Expect<bool>(JsonType.Boolean); }
-        public static explicit operator int(JsonData d) { return d.Expect<int>(JsonType.Int); }
-        public static explicit operator long(JsonData d) { return d.m_eType == JsonType.Int ? (int)d.m_objValue : d.Expect<long>(JsonType.Long); }
-        public static explicit operator double(JsonData d) { return d.Expect<double>(JsonType.Double); }
-        public static explicit operator string(JsonData d) { return d == null ? null : d.Expect<string>(JsonType.String); }
 
         private T Expect<T>(JsonType type)
         {

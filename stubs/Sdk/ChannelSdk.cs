@@ -1,14 +1,12 @@
 // Stand-in base for the channel sign-in and billing SDKs (not rebuilt here): each call is written to the console;
-// a sign-in answers as a signed-in user, a payment answers unpaid unless a test's own call sets PayResult, and a
-// product list answers the products a test gives it, else none. Not any SDK's code.
+// a sign-in answers as a signed-in user, a payment answers unpaid, and a product list answers the products a test
+// gives it, else none. Not any SDK's code.
 using System;
 using LitJson;
 using UnityEngine;
 
 public static class SdkStandIn
 {
-    /// <summary>What a payment answers: 1 (unpaid) unless a test sets it.</summary>
-    public static int PayResult = 1;
     /// <summary>The products a product list answers: none unless a test gives some.</summary>
     public static JsonData Products;
     public const string Token = "standin-token";
@@ -48,7 +46,7 @@ public class ChannelSdk<T> where T : ChannelSdk<T>, new()
     public void Login(Action<int> cb) { SdkStandIn.Log(Name + ".Login"); cb(0); }
     public void Logout() { SdkStandIn.Log(Name + ".Logout"); }
     public void Logout(Action<int> cb) { SdkStandIn.Log(Name + ".Logout"); cb(0); }
-    public void Pay(string arguments, Action<int> cb) { SdkStandIn.Log(Name + ".Pay " + arguments); cb(SdkStandIn.PayResult); }
+    public void Pay(string arguments, Action<int> cb) { SdkStandIn.Log(Name + ".Pay " + arguments); cb(1); }
     public void GetPaymentProducts(Action<JsonData> cb) { SdkStandIn.Log(Name + ".GetPaymentProducts"); cb(SdkStandIn.ProductList()); }
     // No billing order is made here: the order answers nothing, so the payment fails.
     public void GetPaymentOrderId(Action<JsonData> cb) { SdkStandIn.Log(Name + ".GetPaymentOrderId"); cb(null); }

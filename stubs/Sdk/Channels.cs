@@ -79,7 +79,7 @@ public static class Bonjour
 public static class SdkConector_91ios
 {
     public static void NdLoginEx() { SdkStandIn.AnswerLogin("SdkConector_91ios.NdLoginEx"); }
-    public static void NdShowToolBar(int place) { }
+    public static void NdShowToolBar(int place) { SdkStandIn.Log("SdkConector_91ios.NdShowToolBar " + place); }
     public static void NdUniPayAsyn(string serial, string productId, string productName, float price, int count, string serverId) { SdkStandIn.Log("SdkConector_91ios.NdUniPayAsyn " + productId); }
 }
 

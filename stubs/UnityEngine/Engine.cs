@@ -48,13 +48,11 @@ namespace UnityEngine
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
     }
 
     public static class Mathf
     {
         public static int Abs(int v) { return Math.Abs(v); }
-        public static float Abs(float v) { return Math.Abs(v); }
         public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
     }
 
@@ -150,7 +148,6 @@ namespace UnityEngine
 
     public class AsyncOperation
     {
-        public bool isDone = true;
     }
 
     public static class Application

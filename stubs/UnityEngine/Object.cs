@@ -182,19 +182,11 @@ namespace UnityEngine
         public Transform transform { get { return m_pobjGameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { gameObject.BroadcastMessage(methodName, value); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, options); }
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, value, options); }
     }
@@ -215,7 +207,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { PlayerLoop.s_listInvokes.Add(new PlayerLoop.Timer(this, methodName, Time.time + time)); }
         public bool IsInvoking(string methodName) { return PlayerLoop.s_listInvokes.Any(t => t.m_pOwner == this && t.m_strMethod == methodName); }
         public void CancelInvoke(string methodName) { PlayerLoop.s_listInvokes.RemoveAll(t => t.m_pOwner == this && t.m_strMethod == methodName); }
-        public void CancelInvoke() { PlayerLoop.s_listInvokes.RemoveAll(t => t.m_pOwner == this); }
 
         public static void print(object message) { Debug.Log(message); }
     }

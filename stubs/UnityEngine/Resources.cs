@@ -41,8 +41,6 @@ namespace UnityEngine
             return Placeholder.Build(lastPart, components);
         }
 
-        public static Object Load(string path, Type type) { return Load(path); }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
         public static void UnloadAsset(Object asset) { }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
     }

@@ -23,7 +23,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         private static readonly object s_lock = new object();
         private static int s_nPending;
@@ -41,10 +41,6 @@ namespace UnityEngine
         public byte[] bytes { get; private set; } = new byte[0];
         public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
-        internal static int Pending { get { return s_nPending; } }
-
-        public WWW(string url) : this(url, (byte[])null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             m_strUrl = url;
@@ -53,8 +49,6 @@ namespace UnityEngine
         }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? string.Empty).Replace("%20", "+"); }
-
-        public void Dispose() { }
 
         private static HttpClient Http
         {

@@ -5,11 +5,8 @@ using UnityEngine;
 /// </summary>
 public class ChopShopInterface : MonoBehaviour
 {
-	private GameObject m_pobjParent;
-
 	public void Init(GameObject parent)
 	{
-		m_pobjParent = parent;
 	}
 
 	void OnClickClose()
