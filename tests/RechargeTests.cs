@@ -48,8 +48,11 @@ public class RechargeTests
     {
         using (Game game = OpenRecharge(new Game()))
         {
-            game.Act("OnClickMenu 1");
-            Assert.Equal(ExUIMenuGroups.m_yiBaoPayName.Take(8).ToArray(), Goods(game));
+            game.Act("OnClick Menu1");
+            Assert.Equal(ExUIMenuGroups.m_yiBaoPayName, Goods(game));
+            game.Act("OnClick Menu0");
+            Assert.Equal(2, game.Requests("alipay/list.php").Length);
+            Assert.Equal("Gems x60", Goods(game)[0]);
         }
         string online = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "onlieconfig.php", "GetConfig.json"));
         using (Game game = OpenRecharge(new Game().Put("onlieconfig.php/GetConfig", online.Replace("\"mspay_warning\":0", "\"mspay_warning\":1"))))
@@ -59,7 +62,7 @@ public class RechargeTests
             Assert.Equal(6, Goods(game).Length);
             statement.SendMessage("OnClickAgree");
             game.Run();
-            Assert.Equal(8, Goods(game).Length);
+            Assert.Equal(14, Goods(game).Length);
         }
     }
 
@@ -124,6 +127,7 @@ public class RechargeTests
         using (Game game = OpenRecharge(new Game(config)))
         {
             Assert.Empty(Goods(game));
+            Assert.False(UISystem.Instance.InLoading);
             game.Act("OnBuy");
             Assert.Equal(Game.S("select_goods"), Box(game));
         }

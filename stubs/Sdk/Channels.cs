@@ -36,7 +36,7 @@ public class VivoSDK : ChannelSdk<VivoSDK>
     public void GetVivoOrder(string cpOrder, string orderAccessNo, string price, string name, Action<JsonData> cb)
     {
         SdkStandIn.Log("VivoSDK.GetVivoOrder " + cpOrder);
-        cb(null);
+        SdkStandIn.Answer(cb, (JsonData)null);
     }
 }
 

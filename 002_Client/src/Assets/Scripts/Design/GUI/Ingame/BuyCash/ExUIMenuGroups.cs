@@ -16,14 +16,12 @@ public class ExUIMenuGroups : MonoBehaviour
 
 	public UIGrid m_pobjMenuGrid;
 	public UIGrid m_pobjGoodsGrid;
-	public int m_n32PageSize = 8;
 
 	private List<string> m_listPayIDs = new List<string>();
 	private List<GameObject> m_listMenuBtns = new List<GameObject>();
 	private Dictionary<string, List<GoodsData>> m_dicGoods = new Dictionary<string, List<GoodsData>>();
 	private List<GoodsData> m_listShowGoods = new List<GoodsData>();
 	private int m_n32SelectMenu = -1;
-	private int m_n32Page = 0;
 	private GoodsData m_pobjSelectGoods;
 
 	public int SelectMenu
@@ -32,7 +30,6 @@ public class ExUIMenuGroups : MonoBehaviour
 		set
 		{
 			m_n32SelectMenu = value;
-			m_n32Page = 0;
 			m_pobjSelectGoods = null;
 			RefreshMenuBtns(value);
 		}
@@ -48,6 +45,9 @@ public class ExUIMenuGroups : MonoBehaviour
 		btn.transform.localScale = Vector3.one;
 		btn.AddComponent<UISprite>();
 		btn.AddComponent<UILabel>().text = name;
+		UIButtonMessage msg = btn.AddComponent<UIButtonMessage>();
+		msg.target = gameObject;
+		msg.functionName = "OnClickMenuBtn";
 		m_listMenuBtns.Add(btn);
 		m_listPayIDs.Add(payID);
 		if (!m_dicGoods.ContainsKey(payID))
@@ -55,6 +55,12 @@ public class ExUIMenuGroups : MonoBehaviour
 			m_dicGoods[payID] = new List<GoodsData>();
 		}
 		SelectMenu = m_n32SelectMenu == -1 ? 0 : m_n32SelectMenu;
+	}
+
+	// 菜单按钮的点击交给充值界面（父节点）的 OnClickMenu(序号)
+	void OnClickMenuBtn(GameObject btn)
+	{
+		transform.parent.gameObject.SendMessage("OnClickMenu", m_listMenuBtns.IndexOf(btn), SendMessageOptions.DontRequireReceiver);
 	}
 
 	public string GetMenuPayID(int index)
@@ -92,7 +98,7 @@ public class ExUIMenuGroups : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 显示选中菜单当前页的商品
+	/// 显示选中菜单的商品（一页放下全部商品）
 	/// </summary>
 	public void ShowNowPageGoods()
 	{
@@ -106,7 +112,7 @@ public class ExUIMenuGroups : MonoBehaviour
 		if (payID == null || !m_dicGoods.ContainsKey(payID)) return;
 
 		List<GoodsData> goods = m_dicGoods[payID];
-		for (int i = m_n32Page * m_n32PageSize; i < goods.Count && i < (m_n32Page + 1) * m_n32PageSize; i++)
+		for (int i = 0; i < goods.Count; i++)
 		{
 			GameObject row = new GameObject("Goods" + m_listShowGoods.Count.ToString("00"));
 			row.transform.parent = m_pobjGoodsGrid.transform;
