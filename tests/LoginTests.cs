@@ -47,6 +47,43 @@ public class LoginTests
         }
     }
 
+    private static string Language(string language)
+    {
+        return "{\"Channel\":\"spp\",\"Language\":\"" + language + "\",\"Passport\":\"http://127.0.0.1:8077/\",\"UmengKey\":\"K\",\"UmengChannel\":\"standin\"}";
+    }
+
+    [Fact]
+    public void FacebookLoginWaitsForThePluginThenGoesThroughThePassportToUpdate()
+    {
+        using (Game game = new Game(Language("en")).Start())
+        {
+            Assert.True(game.Layer<LoginRegisterUI>().m_objFacebook.activeSelf);
+            Program.Act("OnClickFacebookLogin");
+            Assert.Equal("Login(facebookLoginCallback)", AndroidJavaObject.Calls.Last());
+            Assert.False(UISystem.Instance.InLoading);
+
+            game.Frames(1);
+            Assert.True(UISystem.Instance.InLoading);
+            game.Run();
+            Assert.Single(game.Requests("spp.php?do=LoginByFacebook"));
+            Assert.Contains(game.Requests("login.php?do=PassportLogin"), r => r.Contains("LoginKey=k-10002"));
+            Assert.Equal("update", Application.loadedLevelName);
+        }
+    }
+
+    [Fact]
+    public void VkLoginGoesThroughThePassportToUpdate()
+    {
+        using (Game game = new Game(Language("ru")).Start())
+        {
+            Assert.True(game.Layer<LoginRegisterUI>().m_objVK.activeSelf);
+            game.Act("OnClickVKLogin");
+            Assert.Single(game.Requests("spp.php?do=LoginByVK"));
+            Assert.Contains(game.Requests("login.php?do=PassportLogin"), r => r.Contains("LoginKey=k-10003"));
+            Assert.Equal("update", Application.loadedLevelName);
+        }
+    }
+
     [Fact]
     public void NewUdidLogsInAgainAfterThreeSeconds()
     {

@@ -1,7 +1,9 @@
 // Stand-in for Unity's AndroidJavaClass/AndroidJavaObject, playing the device side of the client's plugin
 // com.raldarex.unityplugin.Platform: ReadFile reads the named file from StreamingAssets and sends its text back
-// to the named object by SendMessage next frame, as the plugin does; every other call is written to the console
-// (and kept in Calls) and answers nothing, so a payment never succeeds. Not Unity's or the plugin's code.
+// to the named object by SendMessage next frame, as the plugin does; Login (the Facebook sign-in, not rebuilt)
+// answers "0", a signed-in user, to the named callback of the PlatformCallback object next frame; every other
+// call is written to the console (and kept in Calls) and answers nothing, so a payment never succeeds.
+// Not Unity's or the plugin's code.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +26,7 @@ namespace UnityEngine
             lock (Calls) Calls.Add(line);
             Console.WriteLine("[plugin] " + line);
             if (methodName == "ReadFile" && args.Length == 3) ReadFile((string)args[0], (string)args[1], (string)args[2]);
+            if (methodName == "Login" && args.Length == 1) Answer("PlatformCallback", (string)args[0], "0");
         }
 
         public T GetStatic<T>(string fieldName)
@@ -40,7 +43,12 @@ namespace UnityEngine
         private static void ReadFile(string fileName, string objGame, string callback)
         {
             string path = Path.Combine(Application.streamingAssetsPath, fileName);
-            string text = File.Exists(path) ? File.ReadAllText(path) : null;
+            Answer(objGame, callback, File.Exists(path) ? File.ReadAllText(path) : null);
+        }
+
+        // The plugin's UnitySendMessage: the named object's callback gets the text next frame.
+        private static void Answer(string objGame, string callback, string text)
+        {
             PlayerLoop.Queue(() =>
             {
                 GameObject target = GameObject.Find(objGame);

@@ -6,10 +6,11 @@ using UnityEngine;
 public class RenbemexSDK : Singleton<RenbemexSDK>
 {
     /// <summary>
-    /// Facebook 授权由平台插件完成
+    /// Facebook 授权由平台插件完成，插件的应答经 PlatformCallback 交给 cb
     /// </summary>
     public void GetOAuth_Facebook(CallbackInt cb)
     {
+        PlatformCallback.GetInstance().FacebookLoginDelegate = cb;
         Platform.Platform.GetInstance().Login("facebookLoginCallback");
     }
 
