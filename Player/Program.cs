@@ -48,13 +48,35 @@ public static class Program
             case "pause": PlayerLoop.SendToAll("OnApplicationPause", true); return true;
             case "resume": PlayerLoop.SendToAll("OnApplicationPause", false); return true;
             case "quit": PlayerLoop.SendToAll("OnApplicationQuit", null); return false;
+            case "device": Device(arg); return true;
         }
         GameObject top = TopMost();
         if (top == null) { Console.WriteLine("(no layer open)"); return true; }
+        if (parts[0] == "type") { Type(top, arg); return true; }
         Transform named = arg == null ? null : Find(top.transform, arg);
         if (named != null) named.gameObject.SendMessage(parts[0], null, SendMessageOptions.DontRequireReceiver);
         else top.BroadcastMessage(parts[0], Convert(top, parts[0], arg), SendMessageOptions.DontRequireReceiver);
         return true;
+    }
+
+    // type <object> <text>: what typing leaves in the named input of the top layer, or the item picked in a popup list.
+    private static void Type(GameObject top, string arg)
+    {
+        string[] parts = (arg ?? string.Empty).Split(new[] { ' ' }, 2);
+        Transform named = Find(top.transform, parts[0]);
+        string text = parts.Length > 1 ? parts[1] : string.Empty;
+        if (named == null) { Console.WriteLine("(no " + parts[0] + " in the top layer)"); return; }
+        foreach (UIInput input in named.gameObject.GetComponents<UIInput>()) input.text = text;
+        foreach (UIPopupList popup in named.gameObject.GetComponents<UIPopupList>()) popup.selection = text;
+    }
+
+    // device <object> <method> [argument]: the device's UnitySendMessage to a root object (its argument a string).
+    private static void Device(string arg)
+    {
+        string[] parts = (arg ?? string.Empty).Split(new[] { ' ' }, 3);
+        GameObject target = GameObject.Find(parts[0]);
+        if (target == null || parts.Length < 2) Console.WriteLine("(no object " + parts[0] + ", or no method)");
+        else target.SendMessage(parts[1], parts.Length > 2 ? parts[2] : string.Empty, SendMessageOptions.DontRequireReceiver);
     }
 
     /// <summary>The top layer or message box: the UI root's last active child.</summary>
@@ -120,7 +142,8 @@ public static class Program
         if (c is UILabel label && label.text.Length > 0) return "\"" + label.text.Replace("\n", "\\n") + "\"";
         if (c is UISprite sprite && sprite.spriteName.Length > 0) return "[" + sprite.spriteName + "]";
         if (c is UITexture tex && tex.mainTexture != null) return "<" + tex.mainTexture.name + ">";
-        if (c is UIPopupList popup && popup.items.Count > 0) return "{" + string.Join(" ", popup.items) + "}";
+        if (c is UIInput input && input.text.Length > 0) return "\"" + input.text + "\"";
+        if (c is UIPopupList popup && popup.items.Count > 0) return "{" + string.Join(" ", popup.items) + "}" + (popup.selection.Length > 0 ? " \"" + popup.selection + "\"" : "");
         return string.Empty;
     }
 }
