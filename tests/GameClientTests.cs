@@ -126,15 +126,15 @@ public class GameClientTests
             Assert.Equal(new[] { "Init(spp, app, key, secret, GameClient, initCallback)", "Login(loginCallback)", "Logout(logoutCallback)",
                 "Pay({\"price\":6}, payCallback)", "Quit(quitCallback)", "openWebview(http://pay.example/)" }, AndroidJavaObject.Calls.ToArray());
 
-            string got = null, logged = null;
-            Application.RegisterLogCallback((text, stack, type) => logged = text);
+            string got = null;
+            List<string> logged = game.Log();
             PPServiceManagerController controller = PPServiceManagerController.GetInstance();
             controller.CallbackDelegate = s => got = s;
             controller.HanddelCallBackMessage("paid");
             Assert.Equal("paid", got);
             controller.CallbackDelegate = s => throw new InvalidOperationException("bad message");
             controller.HanddelCallBackMessage("paid");
-            Assert.Equal("bad message", logged);
+            Assert.Equal("bad message", logged.Last());
 
             PlatformCallback first = PlatformCallback.GetInstance();
             Assert.Same(first, PlatformCallback.GetInstance());
