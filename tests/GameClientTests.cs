@@ -135,6 +135,11 @@ public class GameClientTests
             controller.CallbackDelegate = s => throw new InvalidOperationException("bad message");
             controller.HanddelCallBackMessage("paid");
             Assert.Equal("bad message", logged.Last());
+            controller.CallbackDelegate = s => got = s;
+            Application.LoadLevelAsync("login");
+            game.Run();
+            Program.Act("device PPServiceManagerController HanddelCallBackMessage after the scene");
+            Assert.Equal("after the scene", got);
 
             PlatformCallback first = PlatformCallback.GetInstance();
             Assert.Same(first, PlatformCallback.GetInstance());

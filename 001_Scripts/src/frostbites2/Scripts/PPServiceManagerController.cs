@@ -12,6 +12,7 @@ public class PPServiceManagerController : MonoBehaviour
     {
         instance_ = this;
         initialized = true;
+        DontDestroyOnLoad(gameObject);
     }
 
     public void HanddelCallBackMessage(string Message)
