@@ -60,8 +60,11 @@ public class AutoMazeTests
     [Fact]
     public void LossAndClearedMazePauseAndContinueRetriesTheSameRow()
     {
-        using (Game game = Auto(new Game().Put("maze.php/Battle", "{\"status\":1,\"data\":{\"Win\":0}}")).Act("OnStartBattle"))
+        using (Game game = Auto(new Game().Put("maze.php/Battle", "{\"status\":1,\"data\":{\"Win\":0}}")))
         {
+            game.Put("maze.php/Info", "{\"status\":0,\"message\":\"Busy\",\"type\":\"1\"}").Act("OnStartBattle").Act("OnClickClose");
+            game.Put("maze.php/Info", Floor).Act("OnStartBattle");
+            Assert.Equal(new[] { "Layer=1", "Layer=1" }, game.Requests("maze.php?do=Info").Select(r => System.Text.RegularExpressions.Regex.Match(r, "Layer=\\d+").Value).ToArray());
             AutoMazeInterface auto = game.Layer<AutoMazeInterface>();
             Assert.Single(Rows(game));
             Assert.True(Rows(game)[0].m_pobjTexLoose.gameObject.activeSelf);

@@ -74,7 +74,10 @@ public class GameClientTests
     {
         using (Game game = new Game().Start())
         {
-            game.Act("OnClickUDIDLogin").Open("MainInterface/MainInterface");
+            game.Act("pause");
+            Assert.Equal(new[] { "SetNotification(1", "SetNotification(2", "SetNotification(4" },
+                AndroidJavaObject.Calls.Where(c => c.StartsWith("SetNotification")).Select(c => c.Substring(0, 17)).ToArray());
+            game.Act("resume").Act("OnClickUDIDLogin").Open("MainInterface/MainInterface");
             AndroidJavaObject.Calls.Clear();
 
             game.Act("pause");

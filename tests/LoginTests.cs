@@ -5,6 +5,7 @@ using Xunit;
 public class LoginTests
 {
     private const string Master91 = "{\"Channel\":\"91\",\"Master\":\"http://127.0.0.1:8077/\",\"UmengKey\":\"K\",\"UmengChannel\":\"standin\"}";
+    private const string Master = "{\"status\":1,\"data\":{\"new\":NEW,\"current\":{\"GS_ID\":\"2\",\"GS_NAME\":\"Master 2\",\"GS_IP\":\"http://s2.game.example/\"},\"Uid\":\"20001\",\"Uin\":\"91-20001\",\"LoginKey\":\"mk\"}}";
 
     [Fact]
     public void StartUpReadsConfigThroughThePluginAndAsksForTheServerList()
@@ -135,15 +136,14 @@ public class LoginTests
     [Fact]
     public void MasterChannelSignsInWithTheSdkAndTheMasterServer()
     {
-        string master = "{\"status\":1,\"data\":{\"new\":NEW,\"current\":{\"GS_ID\":\"2\",\"GS_NAME\":\"Master 2\",\"GS_IP\":\"http://s2.game.example/\"},\"Uid\":\"20001\",\"Uin\":\"91-20001\",\"LoginKey\":\"mk\"}}";
-        using (Game game = new Game(Master91).Put("mpassport.php/Login", master.Replace("NEW", "true")).Start())
+        using (Game game = new Game(Master91).Put("mpassport.php/Login", Master.Replace("NEW", "true")).Start())
         {
             Assert.True(P91SDK.m_bInitCompleted);
             game.Act("OnClickAccountLogin");
             Assert.Single(game.Requests("POST http://127.0.0.1:8077/mpassport.php?do=Login"));
             Assert.Equal("Master 2", game.Layer<AccountLogin_ServerList>().m_labelServer.text);
         }
-        using (Game game = new Game(Master91).Put("mpassport.php/Login", master.Replace("NEW", "false")).Start())
+        using (Game game = new Game(Master91).Put("mpassport.php/Login", Master.Replace("NEW", "false")).Start())
         {
             game.Act("OnClickAccountLogin");
             Assert.Contains(game.Requests("login.php?do=PassportLogin"), r => r.StartsWith("POST http://s2.game.example/") && r.Contains("LoginKey=mk"));
@@ -152,14 +152,34 @@ public class LoginTests
     }
 
     [Fact]
+    public void UdidClickOutsideSppLogsInOnlyThroughTheChannelSdk()
+    {
+        using (Game game = new Game(Master91.Replace("\"91\"", "\"passport\"")).Start())
+        {
+            game.Act("OnClickUDIDLogin");
+            Assert.False(UISystem.Instance.InLoading);
+        }
+        using (Game game = new Game(Master91.Replace("\"91\"", "\"iOS_TXWY\"")).Put("mpassport.php/Login", Master.Replace("NEW", "false")).Start())
+        {
+            game.Act("OnClickUDIDLogin");
+            Assert.Equal("update", Application.loadedLevelName);
+            GameClient.Instance.LoadScene("login");
+            game.Run().Act("OnClickUDIDLogin");
+            Assert.Equal(2, game.Requests("mpassport.php?do=Login").Length);
+            Assert.Equal(2, game.Requests("login.php?do=PassportLogin").Length);
+        }
+    }
+
+    [Fact]
     public void OnlineConfigFollowsTheChannelOrDefault()
     {
-        string config = "{\"status\":1,\"data\":{\"UpdateApp\":{\"standin\":{\"appver\":\"1.3.0\",\"url\":\"http://app.example/a.apk\",\"update\":1}},"
+        string config = "{\"status\":1,\"data\":{\"UpdateApp\":{\"standin\":{\"appver\":\"1.10.0\",\"url\":\"http://app.example/a.apk\",\"update\":1}},"
             + "\"PaySwitch\":{\"alipay\":0,\"mspay\":1,\"mspay_warning\":1},\"HttpTimeout\":{\"http\":7,\"battle\":20},"
             + "\"Lv6Chat\":{\"standin\":{\"style\":1},\"default\":{\"style\":0}},\"GiftCode\":{\"default\":{\"style\":0}},"
             + "\"GuideBattle\":{\"default\":{\"style\":2}},\"Activities\":{\"standin\":{\"style\":0},\"default\":{\"style\":1}}}}";
         using (Game game = new Game().Put("onlieconfig.php/GetConfig", config).Start())
         {
+            Assert.Single(game.Requests("GET https://channel.gameconfig.example/sdk/onlieconfig.php?do=GetConfig"));
             OnlineConfig online = Singleton<OnlineConfig>.Instance;
             Assert.False(online.OpenAliPay);
             Assert.True(online.OpenMSPay);

@@ -105,6 +105,17 @@ public class MainInterfaceTests
             game.Run();
             Assert.NotNull(header.GetComponentInChildren<ChopShopInterface>());
             Assert.NotNull(header.GetComponentInChildren<CoinDay>());
+
+            string user = System.IO.File.ReadAllText(System.IO.Path.Combine(game.Server.DataDir, "user.php", "GetUserinfo.json"));
+            game.Put("user.php/GetUserinfo", user.Replace("\"activityCoins\":true", "\"activityCoins\":false"));
+            UserData.Instance.RequestUserInfo();
+            game.Run();
+            Assert.Null(header.m_objActivityList.transform.Find("coin_button"));
+            header.SendMessage("OnCommonActivity");
+            header.SendMessage("OnCommonActivity");
+            game.Run();
+            Assert.NotNull(header.m_objActivityList.transform.Find("boss_button"));
+            Assert.Null(header.m_objActivityList.transform.Find("coin_button"));
         }
         using (Game game = Main(UserOf(12, 10)))
         {

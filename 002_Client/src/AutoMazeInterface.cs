@@ -115,6 +115,7 @@ public class AutoMazeInterface : MonoBehaviour
             if (!ret.Success)
             {
                 PauseBattle();
+                m_n32Layer--;
                 m_bNextFloor = true;
                 return;
             }

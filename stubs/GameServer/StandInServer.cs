@@ -1,13 +1,18 @@
 // Stand-in for the game's servers (passport, game server, online config, pay centre, log upload): listens on a
 // loopback port, takes requests named to it directly or through it as an HTTP proxy (absolute URL in the request
-// line), logs each request with its form fields, and answers the JSON file data/<script>/<do>.json
-// (data/<script>.json where there is no do), else a JSON error. Not the game's server code.
+// line; an https URL through its CONNECT tunnel, with a certificate it makes for the host), logs each request with
+// its form fields, and answers the JSON file data/<script>/<do>.json (data/<script>.json where there is no do),
+// else a JSON error. Not the game's server code.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -18,6 +23,7 @@ namespace GameServer
     {
         private readonly TcpListener m_pListener;
         private readonly List<string> m_listLog = new List<string>();
+        private static readonly ConcurrentDictionary<string, X509Certificate2> s_dicCerts = new ConcurrentDictionary<string, X509Certificate2>();
 
         public string DataDir { get; }
         public int Port { get { return ((IPEndPoint)m_pListener.LocalEndpoint).Port; } }
@@ -66,11 +72,24 @@ namespace GameServer
         private void Serve(TcpClient client)
         {
             using (client)
-            using (NetworkStream stream = client.GetStream())
             {
+                Stream stream = client.GetStream();
                 try
                 {
                     string requestLine = ReadLine(stream);
+                    string origin = string.Empty;
+                    if (requestLine.StartsWith("CONNECT "))
+                    {
+                        while (!string.IsNullOrEmpty(ReadLine(stream))) { }
+                        string host = requestLine.Split(' ')[1].Split(':')[0];
+                        byte[] established = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection Established\r\n\r\n");
+                        stream.Write(established, 0, established.Length);
+                        SslStream ssl = new SslStream(stream);
+                        ssl.AuthenticateAsServer(s_dicCerts.GetOrAdd(host, Certificate));
+                        stream = ssl;
+                        origin = "https://" + host;
+                        requestLine = ReadLine(stream);
+                    }
                     if (string.IsNullOrEmpty(requestLine)) return;
                     int length = 0;
                     string line;
@@ -87,6 +106,7 @@ namespace GameServer
                     }
                     string[] parts = requestLine.Split(' ');
                     string form = Encoding.UTF8.GetString(body);
+                    parts[1] = origin + parts[1];
                     string entry = parts[0] + " " + parts[1] + (form.Length > 0 ? " | " + Uri.UnescapeDataString(form.Replace('+', ' ')) : string.Empty);
                     lock (m_listLog) m_listLog.Add(entry);
                     Console.WriteLine("[server] " + entry);
@@ -100,6 +120,22 @@ namespace GameServer
                     stream.Write(payload, 0, payload.Length);
                 }
                 catch (IOException) { }
+                catch (System.Security.Authentication.AuthenticationException) { }
+                finally { stream.Dispose(); }
+            }
+        }
+
+        // A self-signed certificate that names the host (no trusted root: the client's WWW stand-in takes it).
+        private static X509Certificate2 Certificate(string host)
+        {
+            using (RSA key = RSA.Create(2048))
+            {
+                CertificateRequest request = new CertificateRequest("CN=" + host, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+                names.AddDnsName(host);
+                request.CertificateExtensions.Add(names.Build());
+                using (X509Certificate2 cert = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(30)))
+                    return X509CertificateLoader.LoadPkcs12(cert.Export(X509ContentType.Pkcs12), null);
             }
         }
 

@@ -1,11 +1,14 @@
 // Stand-in for Unity's WWW and WWWForm: a real HTTP request through System.Net.Http (POST with the form's
 // fields, GET without), sent through the proxy named by the WWW_PROXY setting (e.g. http://127.0.0.1:8077).
-// With no WWW_PROXY, every host but loopback is unreachable (error set). Not Unity's code.
+// With no WWW_PROXY, every host but loopback is unreachable (error set). An https URL goes through the proxy's
+// tunnel to the stand-in server, whose own certificate is taken when it names the host. Dispose aborts the
+// request. Not Unity's code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Security;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -31,6 +34,7 @@ namespace UnityEngine
         private static string s_strProxy;
 
         private volatile bool m_bDone;
+        private readonly CancellationTokenSource m_pCancel = new CancellationTokenSource();
         private readonly string m_strUrl;
 
         public string url { get { return m_strUrl; } }
@@ -48,6 +52,8 @@ namespace UnityEngine
             Task.Run(() => Send(url, postData, headers));
         }
 
+        public void Dispose() { m_pCancel.Cancel(); }
+
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? string.Empty).Replace("%20", "+"); }
 
         private static HttpClient Http
@@ -61,7 +67,15 @@ namespace UnityEngine
                     {
                         s_strProxy = proxy;
                         HttpClientHandler handler = new HttpClientHandler { UseCookies = false };
-                        if (!string.IsNullOrEmpty(proxy)) { handler.Proxy = new WebProxy(proxy); handler.UseProxy = true; }
+                        if (!string.IsNullOrEmpty(proxy))
+                        {
+                            handler.Proxy = new WebProxy(proxy);
+                            handler.UseProxy = true;
+                            // Only the stand-in server answers through the proxy: its self-made certificate has no
+                            // trusted root, but must still name the host.
+                            handler.ServerCertificateCustomValidationCallback = (msg, cert, chain, errors) =>
+                                (errors & ~SslPolicyErrors.RemoteCertificateChainErrors) == SslPolicyErrors.None;
+                        }
                         else handler.UseProxy = false;
                         s_pHttp = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(60) };
                     }
@@ -84,9 +98,9 @@ namespace UnityEngine
                     req.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
                 }
                 if (headers != null) foreach (KeyValuePair<string, string> h in headers) req.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                using (HttpResponseMessage resp = await Http.SendAsync(req).ConfigureAwait(false))
+                using (HttpResponseMessage resp = await Http.SendAsync(req, m_pCancel.Token).ConfigureAwait(false))
                 {
-                    bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    bytes = await resp.Content.ReadAsByteArrayAsync(m_pCancel.Token).ConfigureAwait(false);
                     text = Encoding.UTF8.GetString(bytes);
                     foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers.Concat(resp.Content.Headers))
                         responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);

@@ -369,7 +369,7 @@ public class MainInterface : MonoBehaviour
             {
                 m_ServerTime = System.DateTime.Now;
             }
-            GameClient.Instance.ServerTime = ret.ServerTime;
+            GameClient.Instance.ServerTime = m_ServerTime;
         }
     }
     void OnGetUserLegion(Response ret)

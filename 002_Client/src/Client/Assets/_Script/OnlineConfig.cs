@@ -25,13 +25,14 @@ class OnlineConfig : Singleton<OnlineConfig>
 	public void Refresh()
 	{
 		HttpClient.Instance.RequestUrl(
-		"http://channel.gameconfig.example/sdk/onlieconfig.php?do=GetConfig",
+		"https://channel.gameconfig.example/sdk/onlieconfig.php?do=GetConfig",
 		null,
 		(Response ret) =>
 		{
 			if(ret.Success)
 			{
 				m_pobjData = ret.Data;  
+				m_iRequestTime = 0;
 
 				SetUpdateApp();
 

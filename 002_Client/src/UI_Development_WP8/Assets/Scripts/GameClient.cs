@@ -1287,7 +1287,7 @@ public class GameClient : MonoBehaviour
         Plugin.Call("SetNotification", 2, eighteen_delay, LanguageSystem.Instance.IDTable.GetUIString("continue_game"));
 
         // 体力满推送
-        int energy = UserData.Instance.Info.Energy;
+        int energy = UserData.Instance.Info != null ? UserData.Instance.Info.Energy : -1;
         if (energy >= 0 && energy < 50)
         {
             int energy_delay = ((50 - energy) * 600) * 1000;   // 600 seconds per point

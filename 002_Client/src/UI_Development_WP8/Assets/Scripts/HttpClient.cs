@@ -140,5 +140,6 @@ public class HttpClient : MonoBehaviour
             m_strCookie = www.responseHeaders["SET-COOKIE"].Split(';')[0];
         }
         if (done != null) done(www);
+        www.Dispose();
     }
 }

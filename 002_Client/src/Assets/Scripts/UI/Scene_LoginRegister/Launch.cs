@@ -173,7 +173,7 @@ public class LoginRegisterUI : MonoBehaviour
         LitJson.JsonData data = updateData[GameClient.Instance.m_strUmengChannel];
 
         string appver = data["appver"].ToString();
-        if (string.Compare(appver, GameClient.Instance.m_strGameFullVersion) <= 0)
+        if (new System.Version(appver).CompareTo(new System.Version(GameClient.Instance.m_strGameFullVersion)) <= 0)
         {
             m_bForcedUpdate = false;
             return;
@@ -301,6 +301,7 @@ public class LoginRegisterUI : MonoBehaviour
         else if (GameClient.Instance.hasPlatform(GameClient.MasterPlatform.IOS_TXWY))
         {
             TxwySDKIOS.OnBtnLoginClick();
+            return;
         }
         if (UserPassportData.hasLoginGameKey())
         {
@@ -345,9 +346,9 @@ public class LoginRegisterUI : MonoBehaviour
 
     void UDIDLogin()
     {
-        UISystem.Instance.ShowLoading(gameObject);
 		if (GameClient.Instance.isSpp)
 		{
+            UISystem.Instance.ShowLoading(gameObject);
 		    if (Renbemex.SPP.ServerInfo == null)
 		    {
                 UISystem.Instance.OnLoadOK(gameObject);
@@ -959,7 +960,7 @@ public class LoginRegisterUI : MonoBehaviour
                     return;
                 }
 
-                if (ret.Data.Contains("isSetNick") && int.Parse(ret.Data["isSetNick"].ToString()) == 1)
+                if (retMpLogin.Data.Contains("isSetNick") && int.Parse(retMpLogin.Data["isSetNick"].ToString()) == 1)
                 {
                     UISystem.Instance.OnLoadOK(gameObject);
                     AccountLogin_Register.Flashback(gameObject);
@@ -971,6 +972,8 @@ public class LoginRegisterUI : MonoBehaviour
                         {
                             GameClient.Instance.LoadScene("update");
                         }
+                        else
+                            UISystem.Instance.OnLoadOK(gameObject);
                     }
                    );
             }

@@ -354,7 +354,7 @@ public class UserInfoNotice : MonoBehaviour
                 }
             }
         }
-        else if (m_objThieveNotice != null)
+        else if (m_objThieveNotice != null || m_activityStatusList[(int)ActivityType.Thieve] == 1)
         {
             GameClient.Instance.NextTick(DestroyThievesNotice);
         }
@@ -422,6 +422,7 @@ public class UserInfoNotice : MonoBehaviour
 
     private void DestroyCoinNotice()
     {
+        m_activityStatusList[(int)ActivityType.Coin] = 0;
         if (m_objCoinNotice != null)
         {
             Destroy(m_objCoinNotice);
@@ -460,6 +461,7 @@ public class UserInfoNotice : MonoBehaviour
     /// </summary>
     private void DestroyThievesNotice()
     {
+        m_activityStatusList[(int)ActivityType.Thieve] = 0;
         if (m_objThieveNotice != null)
         {
             Destroy(m_objThieveNotice);
@@ -558,6 +560,7 @@ public class UserInfoNotice : MonoBehaviour
     /// </summary>
     private void DestroyBossLabel()
     {
+        m_activityStatusList[(int)ActivityType.Boss] = 0;
         if (m_objBossNotice != null)
         {
             Destroy(m_objBossNotice);
@@ -617,6 +620,7 @@ public class UserInfoNotice : MonoBehaviour
     /// </summary>
     private void DestroyChopshopNotice()
     {
+        m_activityStatusList[(int)ActivityType.Chopshop] = 0;
         if (m_objChopshopNotice != null)
         {
             Destroy(m_objChopshopNotice);
@@ -675,6 +679,7 @@ public class UserInfoNotice : MonoBehaviour
     /// </summary>
     private void DestroyMisteryNotice()
     {
+        m_activityStatusList[(int)ActivityType.Mistery] = 0;
         if (m_objMisteryNotice != null)
         {
             Destroy(m_objMisteryNotice);
@@ -733,6 +738,7 @@ public class UserInfoNotice : MonoBehaviour
     /// </summary>
     private void DestroyRenLoadNotice()
     {
+        m_activityStatusList[(int)ActivityType.Renload] = 0;
         if (m_objRenLoad != null)
         {
             Destroy(m_objRenLoad);
@@ -1087,7 +1093,7 @@ public class UserInfoNotice : MonoBehaviour
                 }
             }
         }
-        else if (m_objBossNotice != null)
+        else if (m_objBossNotice != null || m_activityStatusList[(int)ActivityType.Boss] == 1)
         {
             GameClient.Instance.NextTick(DestroyBossLabel);
         }
@@ -1140,7 +1146,7 @@ public class UserInfoNotice : MonoBehaviour
 
         #region 设置神秘商店
         //增加屏蔽开关==========
-        if (FunctionCtlSystem.m_objLanguageTable != null)
+        if (FunctionCtlSystem.m_objLanguageTable != null && FunctionCtlSystem.m_objLanguageTable.Contains("arcane tower"))
         {
             int iMistery = int.Parse(FunctionCtlSystem.m_objLanguageTable["arcane tower"].ToString()) == 0 ? 0 : 1;
             if (iMistery != 0)
