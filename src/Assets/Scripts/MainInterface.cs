@@ -729,8 +729,8 @@ public class MainInterface : MonoBehaviour
         {
 			UISystem.Instance.CreateMessageBox("CommonWindows/Alpha_MsgBox", delegate(GameObject layer)
 			{
-				Alpha_MsgBox luBo = layer.GetComponent<Alpha_MsgBox>();
-				luBo.Init("openArenaByLevel","dialog_sclose");
+				Alpha_MsgBox boxScript = layer.GetComponent<Alpha_MsgBox>();
+				boxScript.Init("openArenaByLevel","dialog_sclose");
 			});
             return;
         }
@@ -759,8 +759,8 @@ public class MainInterface : MonoBehaviour
         {
 			UISystem.Instance.CreateMessageBox("CommonWindows/Alpha_MsgBox", delegate(GameObject layer)
 			{
-				Alpha_MsgBox luBo = layer.GetComponent<Alpha_MsgBox>();
-				luBo.Init("openStrengthByLevel", "dialog_sclose");
+				Alpha_MsgBox boxScript = layer.GetComponent<Alpha_MsgBox>();
+				boxScript.Init("openStrengthByLevel", "dialog_sclose");
 			});
             return;
         }
@@ -778,8 +778,8 @@ public class MainInterface : MonoBehaviour
         {
 			UISystem.Instance.CreateMessageBox("CommonWindows/Alpha_MsgBox", delegate(GameObject layer)
 			{
-				Alpha_MsgBox luBo = layer.GetComponent<Alpha_MsgBox>();
-				luBo.Init("openTempleByLevel","dialog_sclose");
+				Alpha_MsgBox boxScript = layer.GetComponent<Alpha_MsgBox>();
+				boxScript.Init("openTempleByLevel","dialog_sclose");
 			});
             return;
         }

@@ -227,16 +227,16 @@ class OnlineConfig : Singleton<OnlineConfig>
 			return;
 		}
 		
-		JsonData chatSwitch = m_pobjData["GuideBattle"];
+		JsonData guideSwitch = m_pobjData["GuideBattle"];
 		string FilterString = GameClient.Instance.m_strUmengChannel;
 		
-		if (chatSwitch.Contains(FilterString))
+		if (guideSwitch.Contains(FilterString))
 		{
-			m_iGuideBattle = int.Parse(chatSwitch[FilterString]["style"].ToString());
+			m_iGuideBattle = int.Parse(guideSwitch[FilterString]["style"].ToString());
 		}
 		else
 		{
-			m_iGuideBattle = int.Parse(chatSwitch["default"]["style"].ToString());
+			m_iGuideBattle = int.Parse(guideSwitch["default"]["style"].ToString());
 		}
 	}
 
@@ -248,16 +248,16 @@ class OnlineConfig : Singleton<OnlineConfig>
 		}
 		
 		int ShowType = 1;
-		JsonData chatSwitch = m_pobjData["Activities"];
+		JsonData activitySwitch = m_pobjData["Activities"];
 		string FilterString = GameClient.Instance.m_strUmengChannel;
 		
-		if (chatSwitch.Contains(FilterString))
+		if (activitySwitch.Contains(FilterString))
 		{
-			ShowType = int.Parse(chatSwitch[FilterString]["style"].ToString());
+			ShowType = int.Parse(activitySwitch[FilterString]["style"].ToString());
 		}
 		else
 		{
-			ShowType = int.Parse(chatSwitch["default"]["style"].ToString());
+			ShowType = int.Parse(activitySwitch["default"]["style"].ToString());
 		}
 		
 		if (ShowType == 1)

@@ -1077,8 +1077,8 @@ public class UserInfoNotice : MonoBehaviour
             {
                 if (FunctionCtlSystem.m_objLanguageTable.Contains("boss"))
                 {
-                    int strBoss = FunctionCtlSystem.m_objLanguageTable["boss"].ToString() == "0" ? 0 : 1;
-                    if (strBoss != 0)
+                    int iBoss = FunctionCtlSystem.m_objLanguageTable["boss"].ToString() == "0" ? 0 : 1;
+                    if (iBoss != 0)
                     {
                         if (m_objBossNotice == null)
                         {
@@ -1226,18 +1226,18 @@ public class UserInfoNotice : MonoBehaviour
         GameObject layer) =>
          {
              var boxScript = layer.GetComponent<Alpha_MsgBox>();
-             string[] kkk = new string[1];
+             string[] formatInfo = new string[1];
              if (GameClient.Instance.m_strLanguage == "en")
              {
-                 kkk[0] = "4";
+                 formatInfo[0] = "4";
              }
              else
              {
-                 kkk[0] = "7";
+                 formatInfo[0] = "7";
              }
 
              boxScript.Init("unlockButtonLevel", "dialog_sclose");
-             boxScript.setFormatInfo(kkk);
+             boxScript.setFormatInfo(formatInfo);
          });
     }
 
@@ -1250,10 +1250,10 @@ public class UserInfoNotice : MonoBehaviour
         GameObject layer) =>
          {
              Alpha_MsgBox boxScript = layer.GetComponent<Alpha_MsgBox>();
-             string[] kkk = new string[1];
-             kkk[0] = "11";
+             string[] formatInfo = new string[1];
+             formatInfo[0] = "11";
              boxScript.Init("unlockButtonLevel", "dialog_sclose");
-             boxScript.setFormatInfo(kkk);
+             boxScript.setFormatInfo(formatInfo);
          });
     }
     /// <summary>
@@ -1265,10 +1265,10 @@ public class UserInfoNotice : MonoBehaviour
         GameObject layer) =>
          {
              Alpha_MsgBox boxScript = layer.GetComponent<Alpha_MsgBox>();
-             string[] kkk = new string[1];
-             kkk[0] = "21";
+             string[] formatInfo = new string[1];
+             formatInfo[0] = "21";
              boxScript.Init("unlockButtonLevel", "dialog_sclose");
-             boxScript.setFormatInfo(kkk);
+             boxScript.setFormatInfo(formatInfo);
          });
     }
     #endregion

@@ -804,10 +804,10 @@ public class Recharge : MonoBehaviour {
 				
 				int ipa = int.Parse(m_ExUIMenuGroups.GetSelectGoods().productIap);
 				
-				string num = "HY-IPHONE-CHS-HAIMA";
+				string productId = "HY-IPHONE-CHS-HAIMA";
 				string url = "http://pay.rechargehost.example/channels/hmpay/pay.php"
 					+ "?lng=" + Singleton<LanguageSystem>.Instance.CurrentLanguage
-					+ "&product_id=" + num + "&price=" + m_ExUIMenuGroups.GetSelectGoods().productDefaultPrice
+					+ "&product_id=" + productId + "&price=" + m_ExUIMenuGroups.GetSelectGoods().productDefaultPrice
 					+ "&user_id=" + UserData.Instance.Info.UID + "&user_name=" + UserData.Instance.Info.UserName
 					+ "&custom=" + UserPassportData.GameServerIP
 					+ "&iap=" + ipa;       
