@@ -271,7 +271,7 @@ public class MainInterface : MonoBehaviour
         m_bGetLevelWelfare = false;
         for (int i = 0; i < objPayWelfare.Count; i++ )
         {
-            if (objPayWelfare[i]["Get"].Equals((JsonData)1))
+            if (objPayWelfare[i]["Get"].Equals(1))
             {
                 m_bGetPayWelfare = true;                
             }

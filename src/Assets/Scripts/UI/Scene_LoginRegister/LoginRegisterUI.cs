@@ -1101,8 +1101,7 @@ public class LoginRegisterUI : MonoBehaviour
 
     bool ShowPrivacy()
     {
-        bool ret = false; 
-        return ret;
+        return false;
     }
 
     void ServerSwitchInit()
