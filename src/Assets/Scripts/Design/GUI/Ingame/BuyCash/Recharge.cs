@@ -802,7 +802,7 @@ public class Recharge : MonoBehaviour {
 			else if (GameClient.Instance.hasPlatform(GameClient.SppLoginSdkPlatform.Haima))
 			{
 				
-				int ipa = int.Parse(m_ExUIMenuGroups.GetSelectGoods().productIap);
+				int iap = int.Parse(m_ExUIMenuGroups.GetSelectGoods().productIap);
 				
 				string productId = "HY-IPHONE-CHS-HAIMA";
 				string url = "http://pay.rechargehost.example/channels/hmpay/pay.php"
@@ -810,7 +810,7 @@ public class Recharge : MonoBehaviour {
 					+ "&product_id=" + productId + "&price=" + m_ExUIMenuGroups.GetSelectGoods().productDefaultPrice
 					+ "&user_id=" + UserData.Instance.Info.UID + "&user_name=" + UserData.Instance.Info.UserName
 					+ "&custom=" + UserPassportData.GameServerIP
-					+ "&iap=" + ipa;       
+					+ "&iap=" + iap;       
               
 				HttpClient.Instance.RequestUrl(url, OnGetHAIMAPAYStatus);
 				
@@ -903,18 +903,18 @@ public class Recharge : MonoBehaviour {
 				String productPrice = m_ExUIMenuGroups.GetSelectGoods().productDefaultPrice;
 				String serverName = UserPassportData.ServerName;
 				
-				String roleenddate = UserData.Instance.Info.Cash.ToString();
+				String userbalance = UserData.Instance.Info.Cash.ToString();
 				String gameVip = "0";
-				String roleleel = UserData.Instance.Info.Level.ToString();
+				String rolelevel = UserData.Instance.Info.Level.ToString();
 				String rolepartyname = UserData.Instance.Info.LeaderShip.ToString();
 				String rolename = UserData.Instance.Info.NickName;
 				String roleid = UserData.Instance.Info.UID;
 				
 				JsonData jd = new JsonData();
 				jd["amount"] = productPrice;
-				jd["user_balance"] = roleenddate;
+				jd["user_balance"] = userbalance;
 				jd["game_vip"] = gameVip;
-				jd["lv"] = roleleel;
+				jd["lv"] = rolelevel;
 				jd["party_name"] = rolepartyname;
 				jd["role_name"] = rolename;
 				jd["roleid"] = roleid;
@@ -957,10 +957,10 @@ public class Recharge : MonoBehaviour {
 				string appName = "TTHY";
 				String roleName = UserData.Instance.Info.NickName;
 				String roleid = UserData.Instance.Info.UID;
-				String isSpecialAppExt = string.Empty;
-				String isSpecialAppExt2 = string.Empty;
+				String appExt1 = string.Empty;
+				String appExt2 = string.Empty;
 				
-				String pay_amount = "10";
+				String rate = "10";
 				
 				String Uin = UserPassportData.Uin;
 				string acctoken = UserPassportData.AccessToken;
@@ -969,7 +969,7 @@ public class Recharge : MonoBehaviour {
 				jd["access_token"] = acctoken;
 				jd["qihoo_user_id"] = Uin;
 				jd["amount"] = System.Convert.ToString(int.Parse(productPrice) * 100);
-				jd["rate"] = pay_amount;
+				jd["rate"] = rate;
 				jd["product_name"] = productName;
 				jd["product_id"] = productId;
 				
@@ -979,8 +979,8 @@ public class Recharge : MonoBehaviour {
 				jd["app_user_name"] = roleName;
 				
 				jd["app_user_id"] = roleid;
-				jd["app_ext_1"] = isSpecialAppExt;
-				jd["app_ext_2"] = isSpecialAppExt2;
+				jd["app_ext_1"] = appExt1;
+				jd["app_ext_2"] = appExt2;
 				
 				String arguments = jd.ToJson();
 				
@@ -2390,10 +2390,10 @@ public class Recharge : MonoBehaviour {
 			
 			string expoint = data["msg"].ToString();
 			string buyPrice = m_ExUIMenuGroups.GetSelectGoods().productDefaultPrice;
-			int ipa = int.Parse(m_ExUIMenuGroups.GetSelectGoods().productIap);
+			int iap = int.Parse(m_ExUIMenuGroups.GetSelectGoods().productIap);
 			
-			DebugLog.Log("ipa:" + ipa);
-			HaimaSdk.Instance.exchangeGoods(buyPrice, ipa, expoint);
+			DebugLog.Log("iap:" + iap);
+			HaimaSdk.Instance.exchangeGoods(buyPrice, iap, expoint);
 		}
 		else
 		{
