@@ -34,9 +34,9 @@ public class LoginRegisterUI : MonoBehaviour
     void Awake()
     {
         s_LoginRegisterUI = this;
-        Color colo = new Color(1f, 1f, 1f, 0f);
-        m_objUIID.GetComponent<UIButton>().defaultColor = colo;
-        m_objAccount.GetComponent<UIButton>().defaultColor = colo;
+        Color color = new Color(1f, 1f, 1f, 0f);
+        m_objUIID.GetComponent<UIButton>().defaultColor = color;
+        m_objAccount.GetComponent<UIButton>().defaultColor = color;
     }
 
 	void Start()
@@ -186,9 +186,9 @@ public class LoginRegisterUI : MonoBehaviour
             {
                 Agree_Cancel_MsgBox dlg = layer.GetComponent<Agree_Cancel_MsgBox>();
                 dlg.Init("updateTxt2");
-                dlg.SetCallback(delegate(int retu)
+                dlg.SetCallback(delegate(int ret)
                 {
-                    if (retu == 1)
+                    if (ret == 1)
                     {
                         GameClient.Instance.Plugin.Call("UpdateApk", new string[] { s_updateURL });
                     }
